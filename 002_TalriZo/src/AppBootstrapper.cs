@@ -159,8 +159,9 @@ namespace TalriZo
             container.Register<ISchedulers>(() => new DefaultSchedulers(app.Dispatcher), Lifestyle.Singleton);
             container.Register<NetworkInfoProvider>(Lifestyle.Singleton);
 
-            // Fixed ports: TCP 59100 and UDP 59200.
-            container.Register<IAppConfig>(() => new AppConfig(tcpPort: 59100, udpPort: 59200), Lifestyle.Singleton);
+            // Fixed ports: 59100 takes the handshake (TCP) and the heartbeats (UDP); the server is
+            // announced on 59200.
+            container.Register<IAppConfig>(() => new AppConfig(mainPort: 59100, broadcastPort: 59200), Lifestyle.Singleton);
             container.Register<IServerBroadcaster, ServerBroadcaster>(Lifestyle.Singleton);
             container.Register<IHeartBeatListener, HeartBeatListener>(Lifestyle.Singleton);
             container.Register<IAudioStreamer, AudioStreamer>(Lifestyle.Singleton);
@@ -202,7 +203,7 @@ namespace TalriZo
             // The shutdown callback releases the single-instance mutex before exiting, so a
             // relaunched copy is not turned away.
             container.Register(() => new RestartRequester(
-                requestShutdown: () => StartShutdown(app),
+                startShutdown: () => StartShutdown(app),
                 elevation: container.GetInstance<Elevation>()));
             
             // Session actions are resolved as one collection in the order listed.

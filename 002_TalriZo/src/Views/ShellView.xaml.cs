@@ -15,6 +15,8 @@ namespace TalriZo.Views
         public ShellView()
         {
             InitializeComponent();
+            // The tray icon exists even when the window is never shown.
+            TrayIcon.ForceCreate(false);
             // Creates the native window handle even when the window is never shown, for example
             // when started with -minimized.
             EnsureHasWindowHandle();

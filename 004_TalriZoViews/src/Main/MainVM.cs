@@ -256,18 +256,18 @@ namespace TalriZo.Views.Main
                         Status.NotifyHighLatency();
                     }
                     break;
-                case HeartBeatStatus.Deceased:
+                case HeartBeatStatus.Reconnecting:
                     Analytics.SendEvent("heartbeat", "reconnecting");
                     Console.WriteLine("Reconnecting");
-                    // Deceased, a stop request and a timeout all return to waiting for a new
-                    // client rather than stopping the app.
+                    // A reconnect request, a stop request and a timeout all return to waiting for
+                    // a new client rather than stopping the app.
                     StopThenStart();
                     break;
                 case HeartBeatStatus.StopRequested:
                     Analytics.SendEvent("heartbeat", "stop requested");
                     StopThenStart();
                     break;
-                case HeartBeatStatus.TimeOut:
+                case HeartBeatStatus.TimedOut:
                     Analytics.SendEvent("heartbeat", "timed out");
                     StopThenStart();
                     break;

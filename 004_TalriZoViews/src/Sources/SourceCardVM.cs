@@ -13,6 +13,7 @@ namespace TalriZo.Views.Sources
     public class SourceCardVM : ChildScreenBase
     {
         private readonly SourceSelectionStore _store;
+        private readonly IPageNavigator _navigator;
         private readonly ISchedulers _schedulers;
         public ObservableValue<bool> HasNoDeviceState { get; } = new ObservableValue<bool>();
         public ObservableValue<bool> HasDeviceState { get; } = new ObservableValue<bool>();
@@ -21,10 +22,20 @@ namespace TalriZo.Views.Sources
 
         public SourceCardVM(
             SourceSelectionStore store,
+            IPageNavigator navigator,
             ISchedulers schedulers)
         {
             _store = store;
+            _navigator = navigator;
             _schedulers = schedulers;
+        }
+
+        /// <summary>
+        /// The card is the way to the page where the source is chosen.
+        /// </summary>
+        public void OnCardClick()
+        {
+            _navigator.NavigateTo<SourceSelectionPageVM>();
         }
 
         public override IDisposable OnChildInitialize()

@@ -1,0 +1,10 @@
+namespace TalriZo.Views.Errors
+{
+    public partial class ErrorsView
+    {
+        public ErrorsView()
+        {
+            InitializeComponent();
+        }
+    }
+}

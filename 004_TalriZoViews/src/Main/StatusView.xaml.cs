@@ -1,0 +1,10 @@
+namespace TalriZo.Views.Main
+{
+    public partial class StatusView
+    {
+        public StatusView()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace TalriZo.Views.Network
+{
+    public partial class NetworkInfoCardView
+    {
+        public NetworkInfoCardView()
+        {
+            InitializeComponent();
+        }
+    }
+}

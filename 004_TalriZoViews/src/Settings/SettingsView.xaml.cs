@@ -1,0 +1,10 @@
+namespace TalriZo.Views.Settings
+{
+    public partial class SettingsView
+    {
+        public SettingsView()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace TalriZo.Views.Sources
+{
+    public partial class SourceCardView
+    {
+        public SourceCardView()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace TalriZo.Views.Common.Cards
+{
+    public partial class TwoLineCardItemView
+    {
+        public TwoLineCardItemView()
+        {
+            InitializeComponent();
+        }
+    }
+}
