@@ -1,0 +1,38 @@
+using System;
+using System.Net;
+using System.Threading.Tasks;
+
+namespace TalriZo.Tests
+{
+    /// <summary>
+    /// Serves the same bytes for every request on 127.0.0.1, until disposed.
+    /// </summary>
+    internal class LoopbackHttpServer : IDisposable
+    {
+        private readonly HttpListener _listener = new HttpListener();
+
+        public LoopbackHttpServer(byte[] body)
+        {
+            Url = $"http://127.0.0.1:{Helpers.FreePort()}/";
+            _listener.Prefixes.Add(Url);
+            _listener.Start();
+            Task.Run(() =>
+            {
+                while (_listener.IsListening)
+                {
+                    var context = _listener.GetContext();
+                    context.Response.ContentLength64 = body.Length;
+                    context.Response.OutputStream.Write(body, 0, body.Length);
+                    context.Response.Close();
+                }
+            });
+        }
+
+        public string Url { get; }
+
+        public void Dispose()
+        {
+            _listener.Close();
+        }
+    }
+}
