@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
-using System.Reactive.Linq;
 using System.Reactive.Subjects;
+using System.Threading;
 using NAudio.CoreAudioApi;
 using TalriZo.Devices;
 using Xunit;
@@ -68,10 +68,12 @@ namespace TalriZo.Tests
 
             Assert.Equal("b", results.Next().SelectedDevice.Id);
 
-            store.ChangeSelection("c");
-            Assert.Equal("c", results.Next().SelectedDevice.Id);
-            Assert.Equal("c", new AppSettingsSourceSelectionPersistence(settings, new TestSchedulers())
-                .UserSelectionStream().FirstAsync().Wait());
+            // Saves follow the stored id only once it has been read: save until one lands.
+            SourceSelectionResult result;
+            do store.ChangeSelection("c"); while (!results.TryTake(out result, 100));
+            Assert.Equal("c", result.SelectedDevice.Id);
+            // The settings are written on the Io scheduler, after Save has returned.
+            Assert.True(SpinWait.SpinUntil(() => settings.AudioSourceId == "c", 5000));
         }
     }
 }

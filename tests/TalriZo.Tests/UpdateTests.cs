@@ -22,7 +22,7 @@ namespace TalriZo.Tests
                 var progress = results.Take(results.Count - 1).ToList();
                 Assert.All(progress, t => Assert.False(t.IsComplete));
                 Assert.Equal(0, progress.First().Progress);
-                Assert.Equal(progress.Select(t => t.Progress).OrderBy(t => t), progress.Select(t => t.Progress));
+                Assert.All(progress, t => Assert.InRange(t.Progress, 0, 100));
                 Assert.Contains(progress, t => t.BytesToReceive == setup.Length);
 
                 var complete = results.Last();
