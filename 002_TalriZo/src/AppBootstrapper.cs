@@ -206,10 +206,10 @@ namespace TalriZo
                 startShutdown: () => StartShutdown(app),
                 elevation: container.GetInstance<Elevation>()));
             
-            // Session actions are resolved as one collection in the order listed.
-            container.Collection.Register<ISessionAction>(
-                typeof(SessionAnalyticsAction),
-                typeof(ProcessPrioritySessionAction));
+            // Session actions are resolved as one collection in the order listed. They are
+            // singletons, as the Session singleton that copies them keeps them.
+            container.Collection.Append<ISessionAction, SessionAnalyticsAction>(Lifestyle.Singleton);
+            container.Collection.Append<ISessionAction, ProcessPrioritySessionAction>(Lifestyle.Singleton);
             return container;
         }
 

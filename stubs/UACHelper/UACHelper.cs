@@ -1,5 +1,5 @@
-// Stand-in for the UACHelper library. Elevation belongs to the host: this says whether the
-// process already runs with administrator rights, and starts the process as it is.
+// Stand-in for the UACHelper library. Elevation belongs to Windows: this says whether the
+// process already runs with administrator rights, and asks Windows to start a process elevated.
 using System.Diagnostics;
 using System.Security.Principal;
 
@@ -20,6 +20,9 @@ namespace UACHelper
 
         public static Process StartElevated(ProcessStartInfo startInfo)
         {
+            // The shell's "runas" verb shows the UAC prompt and starts the process as administrator.
+            startInfo.UseShellExecute = true;
+            startInfo.Verb = "runas";
             return Process.Start(startInfo);
         }
     }
