@@ -1,7 +1,10 @@
 using System;
+using System.Collections.Concurrent;
 using System.Linq;
 using System.Reactive.Linq;
 using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
 using TalriZo.Cache;
 using TalriZo.Common;
 using TalriZo.Links;
@@ -38,6 +41,27 @@ namespace TalriZo.Tests
 
             var never = Links(url + ".missing").Get(fallback).ToList().Wait();
             Assert.Same(fallback, never.Single());
+        }
+
+        [Fact]
+        public void SubscribingReturnsAtOnceAndTheDownloadArrivesAfter()
+        {
+            var fallback = new LinkCollection();
+            var values = new BlockingCollection<LinkCollection>();
+            using (var gate = new ManualResetEventSlim())
+            using (var server = new LoopbackHttpServer(Encoding.UTF8.GetBytes(LinksJson), gate))
+            {
+                var url = server.Url + Guid.NewGuid() + "/links.json";
+                var subscribing = Task.Run(() => Links(url).Get(fallback).Subscribe(values.Add));
+                var returnedAtOnce = subscribing.Wait(TimeSpan.FromSeconds(2));
+                var beforeTheAnswer = values.ToArray();
+                gate.Set();
+
+                Assert.True(returnedAtOnce, "subscribing waited for the download");
+                Assert.Same(fallback, beforeTheAnswer.Single());
+                Assert.Same(fallback, values.Next());
+                Assert.Equal(new[] { "guide", "faq" }, values.Next().Select(t => t.Id));
+            }
         }
 
         private static RemoteConfig<LinksRootDto, LinkCollection> Links(string url) =>

@@ -1,4 +1,5 @@
 using System;
+using System.Reactive.Concurrency;
 using System.Reactive.Linq;
 using TalriZo.Cache;
 using TalriZo.Utils;
@@ -8,8 +9,9 @@ namespace TalriZo.Common
 {
     /// <summary>
     /// Emits the copy kept from an earlier download, or the fallback when there is none, then the
-    /// fresh download. A failed download or mapping ends the stream without an error, so callers
-    /// always get a value, even offline.
+    /// fresh download, which runs off the subscribing thread so that subscribing returns at once.
+    /// A failed download or mapping ends the stream without an error, so callers always get a
+    /// value, even offline.
     /// </summary>
     public class RemoteConfig<TDto, T> : IRemoteConfig<T>
     {
@@ -33,6 +35,7 @@ namespace TalriZo.Common
             }).Catch((Exception ex) => Observable.Return(fallback));
 
             var downloaded = Observable.Defer(() => Observable.Return(Map(_downloader.Download(_url))))
+                .SubscribeOn(Scheduler.Default)
                 .Catch((Exception ex) =>
                 {
                     Analytics.SendEvent("remote_config", "failed_to_download", ex.Message);

@@ -186,9 +186,13 @@ namespace TalriZo.Views.Network.Firewall
         {
             Analytics.SendEvent("firewall", "clicked_on_apply_rules");
 
+            // Created here, on the UI thread that runs the command, so the job's statuses are
+            // posted back to it in the order they were reported.
+            var progress = new Progress<ApplyingRulesJobStatus>(status => { _applyingRulesJobSubject.OnNext(status); });
+
             // Reload runs through Finally whether the job succeeds or fails, so the list always
             // shows the firewall as it is now.
-            CreateApplyRulesJob()
+            CreateApplyRulesJob(progress)
                 .SelectMany(t => t.Start())
                 .SubscribeOn(_schedulers.Io())
                 .Finally(Reload)
@@ -208,7 +212,7 @@ namespace TalriZo.Views.Network.Firewall
                 });
         }
 
-        private IObservable<ApplyingRulesJob> CreateApplyRulesJob()
+        private IObservable<ApplyingRulesJob> CreateApplyRulesJob(IProgress<ApplyingRulesJobStatus> progress)
         {
             // Uses the latest known existing rules; if they have not loaded successfully the job
             // fails with an InvalidOperationException and the error path shows its message.
@@ -224,8 +228,7 @@ namespace TalriZo.Views.Network.Firewall
                 .Select(t => t.Content.Select(vm => vm.Rule))
                 .Select(oldRules =>
                     new ApplyingRulesJob(GetApplicationPath(), _firewall, oldRules.ToList(),
-                        GetRecommendedRules().ToList(),
-                        new Progress<ApplyingRulesJobStatus>(status => { _applyingRulesJobSubject.OnNext(status); })));
+                        GetRecommendedRules().ToList(), progress));
         }
 
 
