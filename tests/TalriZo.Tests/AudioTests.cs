@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -15,50 +16,63 @@ namespace TalriZo.Tests
 {
     public class StreamingTests
     {
-        // 10 ms blocks of 48 kHz stereo float, every sample at 0.5; the phone asks for 16-bit mono:
-        // 480 samples of 2 bytes a block.
-        private const int BlockBytes = 480 * 2;
-        private static readonly short ExpectedSample = (short) (0.5f * short.MaxValue);
+        // A steady stereo 44.1 kHz source at 0.25, in 50 ms blocks; the phone asks for 48 kHz stereo
+        // 16-bit: frames of 4 bytes, every sample at 8191.
+        private const int FrameBytes = 4;
+        private const short ExpectedSample = (short) (0.25f * short.MaxValue);
+        // 20 ms of the phone's audio: the resampler's start is left out.
+        private const int StartBytes = 48000 / 50 * FrameBytes;
 
         [Fact]
-        public void SinglePayloadsCarryOneBlockEachInThePhonesFormat()
+        public void SinglePayloadsAreDatagramsOfWholeFramesThatFitOnePacket()
         {
-            var phone = new ClientConfig { SampleRate = 48000, Bits = 16, Channels = 1 };
+            var phone = new ClientConfig { SampleRate = 48000, Bits = 16, Channels = 2 };
 
-            foreach (var datagram in Stream(phone, 3))
+            var audio = Stream(phone, 20).SelectMany(datagram =>
             {
-                Assert.Equal(BlockBytes, datagram.Length);
-                Assert.All(Samples(datagram, 0, datagram.Length), t => Assert.Equal(ExpectedSample, t));
-            }
+                Assert.InRange(datagram.Length, FrameBytes, 1472);
+                Assert.Equal(0, datagram.Length % FrameBytes);
+                return datagram;
+            });
+
+            AssertSteady(audio.ToArray());
         }
 
         [Fact]
-        public void MultiPayloadsHoldLengthPrefixedBlocksWithinTheMaximumSize()
+        public void MultiPayloadsHoldLengthPrefixedRecordsWithinTheMaximumSize()
         {
             var phone = new ClientConfig
             {
-                SampleRate = 48000, Bits = 16, Channels = 1,
+                SampleRate = 48000, Bits = 16, Channels = 2,
                 Features = new Features
                 {
-                    MultiPayload = new MultiPayLoadFeature { Activated = true, MaxPayloadSize = 2000, MaxElapsedTimeBetweenPayloads = 1000 }
+                    MultiPayload = new MultiPayLoadFeature { Activated = true, MaxPayloadSize = 1400, MaxElapsedTimeBetweenPayloads = 1000 }
                 }
             };
 
-            foreach (var datagram in Stream(phone, 3))
+            var audio = Stream(phone, 20).SelectMany(datagram =>
             {
-                Assert.InRange(datagram.Length, 1, 2000);
-                var offset = 0;
-                while (offset < datagram.Length)
+                Assert.InRange(datagram.Length, 1, 1400);
+                var records = new List<byte>();
+                for (var offset = 0; offset < datagram.Length; offset += 4 + BitConverter.ToInt32(datagram, offset))
                 {
                     var length = BitConverter.ToInt32(datagram, offset);
-                    Assert.Equal(BlockBytes, length);
-                    Assert.All(Samples(datagram, offset + 4, length), t => Assert.Equal(ExpectedSample, t));
-                    offset += 4 + length;
+                    Assert.InRange(length, FrameBytes, 1396);
+                    Assert.Equal(0, length % FrameBytes);
+                    records.AddRange(datagram.Skip(offset + 4).Take(length));
                 }
 
-                Assert.Equal(datagram.Length, offset);
-                Assert.Equal(2 * (4 + BlockBytes), datagram.Length);
-            }
+                return records;
+            });
+
+            AssertSteady(audio.ToArray());
+        }
+
+        private static void AssertSteady(byte[] audio)
+        {
+            var samples = Enumerable.Range(0, (audio.Length - StartBytes) / 2)
+                .Select(i => BitConverter.ToInt16(audio, StartBytes + 2 * i));
+            Assert.All(samples, t => Assert.InRange(t, ExpectedSample * 0.99, ExpectedSample * 1.01));
         }
 
         /// <summary>
@@ -69,9 +83,9 @@ namespace TalriZo.Tests
         {
             using (var receiver = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)) { Client = { ReceiveTimeout = 5000 } })
             {
-                var writer = new UdpAudioPacketWriter(new UdpClient(), (IPEndPoint) receiver.Client.LocalEndPoint);
+                var writer = new UdpAudioPacketWriter(new UdpClient { DontFragment = true }, (IPEndPoint) receiver.Client.LocalEndPoint);
                 var capture = new NetworkCapture(writer, new PayloadFormatterFactory().Create(phone), new ThreadPrioritizer());
-                var source = new SteadyCapture(WaveFormat.CreateIeeeFloatWaveFormat(48000, 2), 0.5f, TimeSpan.FromMilliseconds(10));
+                var source = new SteadyCapture(WaveFormat.CreateIeeeFloatWaveFormat(44100, 2), 0.25f, TimeSpan.FromMilliseconds(50));
 
                 capture.Start(phone, source);
                 var from = new IPEndPoint(IPAddress.Any, 0);
@@ -79,11 +93,6 @@ namespace TalriZo.Tests
                 capture.Dispose();
                 return datagrams;
             }
-        }
-
-        private static short[] Samples(byte[] bytes, int offset, int length)
-        {
-            return Enumerable.Range(0, length / 2).Select(i => BitConverter.ToInt16(bytes, offset + 2 * i)).ToArray();
         }
     }
 

@@ -11,10 +11,27 @@ namespace TalriZo.Audio
 {
     /// <summary>
     /// Captures a device, converts each captured block to the client's format, and sends it
-    /// through the payload formatter and the packet writer.
+    /// through the payload formatter and the packet writer, in pieces that a datagram carries.
     /// </summary>
     public class NetworkCapture : IDisposable
     {
+        /// <summary>
+        /// The audio socket sets DontFragment, so a datagram must fit one IP packet: on the usual
+        /// 1500-byte MTU, that leaves 1472 bytes after the IPv4 and UDP headers.
+        /// </summary>
+        private const int MaxDatagramSize = 1472;
+
+        /// <summary>
+        /// Each record of a multi payload starts with its 4-byte length.
+        /// </summary>
+        private const int RecordHeaderSize = 4;
+
+        /// <summary>
+        /// The input frames the resampler reads ahead of what it produces. Asked for more than its
+        /// input holds, it pads the input with silence.
+        /// </summary>
+        private const int ResamplerLookahead = 4;
+
         private readonly IAudioPacketWriter _writer;
         private readonly PayloadFormatter _formatter;
         private readonly IThreadPrioritizer _threadPrioritizer;
@@ -22,7 +39,7 @@ namespace TalriZo.Audio
         private IWaveIn _capture;
         private BufferedWaveProvider _capturedAudio;
         private IWaveProvider _convertedAudio;
-        private byte[] _convertedBuffer = new byte[0];
+        private byte[] _convertedBuffer;
         private bool _isPrioritized;
 
         public NetworkCapture(IAudioPacketWriter writer, PayloadFormatter formatter, IThreadPrioritizer threadPrioritizer)
@@ -56,6 +73,7 @@ namespace TalriZo.Audio
                 DiscardOnBufferOverflow = true
             };
             _convertedAudio = ConvertTo(config, _capturedAudio.ToSampleProvider());
+            _convertedBuffer = new byte[GetMaxPieceSize(config, _convertedAudio.WaveFormat)];
 
             capture.DataAvailable += OnDataAvailable;
             capture.RecordingStopped += OnRecordingStopped;
@@ -89,6 +107,17 @@ namespace TalriZo.Audio
         }
 
         /// <summary>
+        /// The largest piece of whole frames that one datagram carries: the datagram itself for
+        /// single payloads, one record of a payload of at most MaxPayloadSize for multi payloads.
+        /// </summary>
+        private static int GetMaxPieceSize(ClientConfig config, WaveFormat converted)
+        {
+            var multiPayload = config.Features?.MultiPayload;
+            var maxSize = multiPayload?.Activated == true ? multiPayload.MaxPayloadSize - RecordHeaderSize : MaxDatagramSize;
+            return maxSize / converted.BlockAlign * converted.BlockAlign;
+        }
+
+        /// <summary>
         /// Runs on the capture thread, which is prioritized on its first block.
         /// </summary>
         private void OnDataAvailable(object sender, WaveInEventArgs e)
@@ -101,31 +130,29 @@ namespace TalriZo.Audio
 
             _capturedAudio.AddSamples(e.Buffer, 0, e.BytesRecorded);
 
-            var convertedSize = GetConvertedSize();
-            if (_convertedBuffer.Length < convertedSize)
+            for (var remaining = GetConvertedSize(); remaining > 0; remaining -= _convertedBuffer.Length)
             {
-                _convertedBuffer = new byte[convertedSize];
-            }
+                var length = _convertedAudio.Read(_convertedBuffer, 0, Math.Min(remaining, _convertedBuffer.Length));
+                if (length == 0) return;
 
-            var length = _convertedAudio.Read(_convertedBuffer, 0, convertedSize);
-            if (length == 0) return;
-
-            var payload = _formatter.Format(_convertedBuffer, length, out var payloadLength);
-            if (payloadLength > 0)
-            {
-                _writer.Write(payload, payloadLength);
+                var payload = _formatter.Format(_convertedBuffer, length, out var payloadLength);
+                if (payloadLength > 0)
+                {
+                    _writer.Write(payload, payloadLength);
+                }
             }
         }
 
         /// <summary>
-        /// The size, in the client's format, of all the audio captured and not sent yet.
+        /// The size, in the client's format, of the audio that the captured frames not sent yet
+        /// produce, less the frames the resampler reads ahead, which stay buffered.
         /// </summary>
         private int GetConvertedSize()
         {
             var captured = _capturedAudio.WaveFormat;
             var converted = _convertedAudio.WaveFormat;
-            long frames = _capturedAudio.BufferedBytes / captured.BlockAlign;
-            var convertedFrames = (frames * converted.SampleRate + captured.SampleRate - 1) / captured.SampleRate;
+            long frames = Math.Max(0, _capturedAudio.BufferedBytes / captured.BlockAlign - ResamplerLookahead);
+            var convertedFrames = frames * converted.SampleRate / captured.SampleRate;
             return (int) convertedFrames * converted.BlockAlign;
         }
 

@@ -226,6 +226,7 @@ namespace TalriZo.Views.Main
                 .Distinct() // 'Distinct' item is the initial state
                 .Skip(1)
                 .Take(1)
+                .ObserveOn(_schedulers.MainThread())
                 .Subscribe(_ =>
                 {
                     StopThenStart();
