@@ -84,17 +84,23 @@ namespace TalriZo.Tests
                 Features = new Features { MultiPayload = new MultiPayLoadFeature { Activated = true, MaxPayloadSize = 1400 } }
             };
             var listener = new ClientListener(new AppConfig(port, 59200));
-            var result = listener.Listen(server).SubscribeOn(TaskPoolScheduler.Default).FirstAsync().ToTask();
 
-            using (var client = Connect(port))
+            // The second Listen comes without a Stop between: the first let the port go once its
+            // phone connected.
+            for (var round = 0; round < 2; round++)
             {
-                var stream = client.GetStream();
-                Assert.Equal(server, ServerConfig.Parser.ParseDelimitedFrom(stream));
-                phone.WriteDelimitedTo(stream);
+                var result = listener.Listen(server).SubscribeOn(TaskPoolScheduler.Default).FirstAsync().ToTask();
 
-                Assert.True(result.Wait(5000));
-                Assert.Equal(phone, result.Result.Config);
-                Assert.Equal(new IPEndPoint(IPAddress.Loopback, port), result.Result.ClientEndPoint);
+                using (var client = Connect(port))
+                {
+                    var stream = client.GetStream();
+                    Assert.Equal(server, ServerConfig.Parser.ParseDelimitedFrom(stream));
+                    phone.WriteDelimitedTo(stream);
+
+                    Assert.True(result.Wait(5000));
+                    Assert.Equal(phone, result.Result.Config);
+                    Assert.Equal(new IPEndPoint(IPAddress.Loopback, port), result.Result.ClientEndPoint);
+                }
             }
 
             listener.Stop();
@@ -106,7 +112,7 @@ namespace TalriZo.Tests
             {
                 try
                 {
-                    return new TcpClient("127.0.0.1", port);
+                    return new TcpClient("127.0.0.1", port) { ReceiveTimeout = 5000 };
                 }
                 catch (SocketException) when (attempt < 100)
                 {

@@ -53,18 +53,15 @@ namespace TalriZo.Threads
 
         private string FindError()
         {
-            var lastError = GetLastError().ToInt32();
+            var lastError = System.Runtime.InteropServices.Marshal.GetLastWin32Error();
             string value;
             return _errorCodes.TryGetValue(lastError, out value) ? value : string.Format("Unknown error: {0}", lastError);
         }
 
-        [System.Runtime.InteropServices.DllImport("Avrt.dll", EntryPoint = "AvSetMmThreadCharacteristics")]
+        [System.Runtime.InteropServices.DllImport("Avrt.dll", EntryPoint = "AvSetMmThreadCharacteristics", SetLastError = true)]
         private static extern IntPtr AvSetMmThreadCharacteristics(string taskName, ref uint taskIndex);
 
         [System.Runtime.InteropServices.DllImport("Avrt.dll", EntryPoint = "AvRevertMmThreadCharacteristics")]
         private static extern bool AvRevertMmThreadCharacteristics(IntPtr avrtHandle);
-
-        [System.Runtime.InteropServices.DllImport("Kernel32.dll", EntryPoint = "GetLastError")]
-        private static extern IntPtr GetLastError();
     }
 }

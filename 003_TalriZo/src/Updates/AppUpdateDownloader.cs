@@ -19,9 +19,9 @@ namespace TalriZo.Updates
                     var uri = new Uri(appUpdate.UpdateUrl);
                     var downloadPath = CreateDownloadPath(appUpdate);
 
-                    client.DownloadFileAsync(uri, downloadPath);
                     client.DownloadProgressChanged += (sender, args) => OnProgress(observer, args);
                     client.DownloadFileCompleted += (sender, args) => OnCompleted(args, observer, downloadPath);
+                    client.DownloadFileAsync(uri, downloadPath);
 
                     return client;
                 })

@@ -69,10 +69,13 @@ namespace TalriZo.Network.HeartBeat
                 catch (Exception ex)
                 {
                     // Any failure, including a packet that fails to parse, is emitted as TimedOut.
-                    // Failures are reported only while running, so the exception caused by Stop
-                    // closing the socket is not sent.
-                    if (_isRunning) Analytics.SendException(ex, null, false);
-                    OnTimedOut();
+                    // Failures are reported and emitted only while running, so the exception caused
+                    // by Stop closing the socket is neither sent nor emitted.
+                    if (_isRunning)
+                    {
+                        Analytics.SendException(ex, null, false);
+                        OnTimedOut();
+                    }
                 }
             }
         }

@@ -18,7 +18,8 @@ namespace TalriZo.Network.Listener {
         }
 
         /// <summary>
-        /// Each subscription replaces _listener and _client, so Stop only affects the latest one.
+        /// Each subscription stops the listener before it, then replaces _listener and _client, so
+        /// Stop only affects the latest one.
         /// </summary>
         public IObservable<ClientNetworkConfig> Listen(ServerConfig serverConfig)
         {
@@ -29,12 +30,15 @@ namespace TalriZo.Network.Listener {
             // thread until a client connects, and only one client is accepted per subscription.
             return Observable.Defer(() =>
             {
+                _listener?.Stop();
                 _listener = new TcpListener(IPAddress.Any, _appConfig.MainPort);
                 // Lets the port be bound again while a previous socket on it is still closing.
                 _listener.Server.SetSocketOption(SocketOptionLevel.Socket,
                     SocketOptionName.ReuseAddress, 1);
                 _listener.Start();
                 _client = _listener.AcceptTcpClient();
+                // The one client is accepted, so the port is let go until the next subscription.
+                _listener.Stop();
                 // Disables Nagle so the small handshake messages go out without delay.
                 _client.NoDelay = true;
                 // The emitted value is unused. The next step reads _client.
