@@ -33,7 +33,9 @@ namespace TalriZo
                 : MessageBox.Show(message, caption, MessageBoxButton.YesNo, MessageBoxImage.Exclamation);
             if (result == MessageBoxResult.Yes)
             {
-                // Starts a new copy from this assembly's path before shutting this one down.
+                // Starts a new copy from this assembly's path before shutting this one down. The
+                // single-instance mutex is released first, so the new copy is not turned away.
+                Program.AllowMultipleInstances();
                 Process.Start(ResourceAssembly.Location);
                 Shutdown();
             }

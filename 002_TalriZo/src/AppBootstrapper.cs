@@ -61,9 +61,8 @@ namespace TalriZo
         {
             base.Configure();
 
-            // Any exception is reported and swallowed, so startup goes on. The remaining steps in
-            // this block are skipped, and a failure before SetupDependencyInjection leaves
-            // _container unset.
+            // Any exception is reported, then thrown again: no step after it runs, and startup
+            // ends with that failure rather than with an unset _container later.
             try
             {
                 SetupUtils();
@@ -75,6 +74,7 @@ namespace TalriZo
             {
                 Analytics.SendEvent("startup", "failed_to_startup", e.Message);
                 Analytics.SendException(e);
+                throw;
             }
         }
 

@@ -54,9 +54,11 @@ namespace TalriZo.Views
 
         protected override void OnActivationProcessed(IPage item, bool success)
         {
+            base.OnActivationProcessed(item, success);
             // Runs for every activation attempt, and the page view is sent whether or not success
-            // is true.
-            Utils.Analytics.SendPageView(item.PageName);
+            // is true. Closing the last page activates no item, and sends no page view.
+            if (item != null)
+                Utils.Analytics.SendPageView(item.PageName);
         }
 
         private void SetupTheme()
