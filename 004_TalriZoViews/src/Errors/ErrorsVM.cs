@@ -53,14 +53,13 @@ namespace TalriZo.Views.Errors
 
         private IDisposable SubscribeToIncomingErrorStream()
         {
-            // The empty collection is the fallback config. CombineLatest emits nothing until both
-            // the config and an exception have arrived; a later config change re-matches the last
-            // exception and adds it to the store again.
-            return _remoteConfig
-                .Get(new ErrorDescriptionMatcherCollection())
-                .CombineLatest(
-                    _incomingErrorSubject,
-                    (errorDescriptionMatcherCollection, timedException) => Create(
+            // The empty collection is the fallback config. Each exception is matched once, with
+            // the latest config: the kept copy or fallback comes before the first exception, and a
+            // later config change adds nothing to the store.
+            return _incomingErrorSubject
+                .WithLatestFrom(
+                    _remoteConfig.Get(new ErrorDescriptionMatcherCollection()),
+                    (timedException, errorDescriptionMatcherCollection) => Create(
                         errorDescriptionMatcherCollection,
                         timedException))
                 .SubscribeOnIoObserveOnMain(_schedulers)

@@ -93,8 +93,9 @@ namespace TalriZo.Views.Main
             RunningInfo.ClientConfig = config;
             CurrentStatus = Status.Running;
             RenderRunning();
-            // These subjects are hot, so notifications sent before this point are lost. Each call
-            // replaces the previous subscription handle.
+            // These subjects are hot, so notifications sent before this point are lost. The
+            // subscriptions of an earlier call are disposed before they are replaced.
+            OnStopRunning();
             ObserveLatency();
             ObserveAliveNotifications();
         }
