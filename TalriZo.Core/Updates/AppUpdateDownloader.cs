@@ -54,10 +54,10 @@ namespace TalriZo.Updates
             observer.OnCompleted();
         }
 
-        private static string CreateDownloadPath(AppUpdate updater)
+        private static string CreateDownloadPath(AppUpdate appUpdate)
         {
             var folderPath = Path.GetFullPath(Path.Combine(Path.GetTempPath(), "obnedor"));
-            var filePath = Path.GetFullPath(Path.Combine(folderPath, updater.SetupFileName));
+            var filePath = Path.GetFullPath(Path.Combine(folderPath, appUpdate.SetupFileName));
 
             if (!filePath.StartsWith(folderPath + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase))
             {

@@ -30,11 +30,11 @@ namespace TalriZo.Views.Errors
         private readonly SubjectBase<TimedException> _incomingErrorSubject = new Subject<TimedException>();
 
         public ErrorsVM(
-            IRemoteConfig<ErrorDescriptionMatcherCollection> factory,
+            IRemoteConfig<ErrorDescriptionMatcherCollection> remoteConfig,
             ErrorStore store,
             ISchedulers schedulers)
         {
-            _remoteConfig = factory ?? throw new ArgumentNullException(nameof(factory));
+            _remoteConfig = remoteConfig ?? throw new ArgumentNullException(nameof(remoteConfig));
             _store = store ?? throw new ArgumentNullException(nameof(store));
             _schedulers = schedulers ?? throw new ArgumentNullException(nameof(schedulers));
         }

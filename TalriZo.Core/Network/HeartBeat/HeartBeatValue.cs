@@ -23,9 +23,9 @@ namespace TalriZo.Network.HeartBeat
         /// </summary>
         public bool HasReallyHighLatency => EstimatedPing >= 500;
 
-        public static HeartBeatValue Alive(int elapsedTime) => new HeartBeatValue { Status = HeartBeatStatus.Alive, EstimatedPing = elapsedTime };
-        public static HeartBeatValue StopRequested(int elapsedTime) => new HeartBeatValue { Status = HeartBeatStatus.StopRequested, EstimatedPing = elapsedTime };
-        public static HeartBeatValue Reconnecting(int elapsedTime) => new HeartBeatValue { Status = HeartBeatStatus.Reconnecting, EstimatedPing = elapsedTime };
+        public static HeartBeatValue Alive(int estimatedPing) => new HeartBeatValue { Status = HeartBeatStatus.Alive, EstimatedPing = estimatedPing };
+        public static HeartBeatValue StopRequested(int estimatedPing) => new HeartBeatValue { Status = HeartBeatStatus.StopRequested, EstimatedPing = estimatedPing };
+        public static HeartBeatValue Reconnecting(int estimatedPing) => new HeartBeatValue { Status = HeartBeatStatus.Reconnecting, EstimatedPing = estimatedPing };
         public static HeartBeatValue TimedOut() => new HeartBeatValue { Status = HeartBeatStatus.TimedOut };
     }
 }

@@ -42,8 +42,8 @@ namespace TalriZo.Network.Listener {
                 // Disables Nagle so the small handshake messages go out without delay.
                 _client.NoDelay = true;
                 // The emitted value is unused. The next step reads _client.
-                return Observable.Return(new int());
-            }).SelectMany(client =>
+                return Observable.Return(0);
+            }).SelectMany(_ =>
             {
                 var endPoint = GetClientEndPoint(_client);
                 var configurator = new NetworkConfigurator(serverConfig);

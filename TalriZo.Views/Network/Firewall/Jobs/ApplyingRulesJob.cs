@@ -22,7 +22,7 @@ namespace TalriZo.Views.Network.Firewall.Jobs
         public ApplyingRulesJob(
             string targetFileName,
             ApplicationFirewall firewall,
-            IReadOnlyCollection<FirewallWASRule> rules,
+            IReadOnlyCollection<FirewallWASRule> rulesToRemove,
             IReadOnlyCollection<FirewallWASRule> rulesToAdd,
             IProgress<ApplyingRulesJobStatus> progress
         )
@@ -31,8 +31,7 @@ namespace TalriZo.Views.Network.Firewall.Jobs
                 throw new ArgumentException("Value cannot be null or whitespace.", nameof(targetFileName));
             _targetFileName = targetFileName;
             _firewall = firewall ?? throw new ArgumentNullException(nameof(firewall));
-            // The "rules" argument is the set to remove, not the set to add.
-            _rulesToRemove = rules ?? throw new ArgumentNullException(nameof(rules));
+            _rulesToRemove = rulesToRemove ?? throw new ArgumentNullException(nameof(rulesToRemove));
             _rulesToAdd = rulesToAdd ?? throw new ArgumentNullException(nameof(rulesToAdd));
             _progress = progress ?? throw new ArgumentNullException(nameof(progress));
             // Fixed at construction; if both collections are empty this is zero, but then

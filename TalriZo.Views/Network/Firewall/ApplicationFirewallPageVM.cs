@@ -301,9 +301,9 @@ namespace TalriZo.Views.Network.Firewall
         /// </summary>
         private static string CreateRecommendedRuleName(FirewallProtocol protocol, FirewallProfiles profile)
         {
-            var p = FirewallHelpers.ToText(protocol).ToLower().Replace(" ", "");
-            var file = profile.ToString().ToLower();
-            return $"audiorelay-{p}-{file}";
+            var protocolText = FirewallHelpers.ToText(protocol).ToLower().Replace(" ", "");
+            var profileText = profile.ToString().ToLower();
+            return $"audiorelay-{protocolText}-{profileText}";
         }
 
         private static string GetApplicationPath()
