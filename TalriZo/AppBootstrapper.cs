@@ -86,9 +86,9 @@ namespace TalriZo
         private void SetupConventions()
         {
             // ViewModelType => ViewType
-            ViewLocator.LocateTypeForModelType = (type, o, arg3) =>
-                System.Type.GetType(
-                    System.Text.RegularExpressions.Regex.Replace(type.AssemblyQualifiedName, "VM,", "View,"));
+            ViewLocator.LocateTypeForModelType = (modelType, displayLocation, context) =>
+                Type.GetType(
+                    System.Text.RegularExpressions.Regex.Replace(modelType.AssemblyQualifiedName, "VM,", "View,"));
         }
 
         private void SetupDependencyInjection()
@@ -155,7 +155,7 @@ namespace TalriZo
             container.Register<MainVM>();
             container.Register<StatusVM>();
 
-            container.Register<TalriZo.Utils.MachineInfoProvider>();
+            container.Register<MachineInfoProvider>();
             container.Register<ISchedulers>(() => new DefaultSchedulers(app.Dispatcher), Lifestyle.Singleton);
             container.Register<NetworkInfoProvider>(Lifestyle.Singleton);
 
@@ -198,7 +198,7 @@ namespace TalriZo
             container.Register<SourceCardVM>();
             container.Register<SourceSelectionPageVM>();
             
-            container.Register(() => new WindowsStartup("AudioRelay", AppUtils.GetCurrentProcessPath()));
+            container.Register(() => new WindowsStartup(StartupConstants.WindowsStartupRegistryName, AppUtils.GetCurrentProcessPath()));
 
             // The shutdown callback releases the single-instance mutex before exiting, so a
             // relaunched copy is not turned away.
@@ -232,7 +232,7 @@ namespace TalriZo
 
         private static bool ShouldStartMinimized(StartupEventArgs e)
         {
-            return e.Args.Contains("-minimized", StringComparer.InvariantCultureIgnoreCase);
+            return e.Args.Contains(StartupConstants.MinimizedArgument, StringComparer.InvariantCultureIgnoreCase);
         }
 
         private void DisplayRootView(bool isMinimized)
