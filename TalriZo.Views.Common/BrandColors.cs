@@ -26,18 +26,15 @@ namespace TalriZo.Views.Common
         throw new ArgumentException("Value cannot be null or whitespace.", nameof(hex));
       }
 
-      var length = hex.Length;
       // Requires the #AARRGGBB form, so the alpha must always be written out; #RRGGBB or #ARGB are
       // rejected here even though ColorConverter accepts them.
-      if (length != 9)
+      if (hex.Length != 9)
       {
         throw new InvalidOperationException("Invalid color, don't forget the alpha value.");
       }
 
-      // ConvertFromString returns object, so the cast below unboxes it to Color.
-      var convertFromString = ColorConverter.ConvertFromString(hex);
-      var colorBrush = new SolidColorBrush((Color)convertFromString);
-      return colorBrush;
+      // ConvertFromString returns object, so the cast unboxes it to Color.
+      return new SolidColorBrush((Color)ColorConverter.ConvertFromString(hex));
     }
   }
 }

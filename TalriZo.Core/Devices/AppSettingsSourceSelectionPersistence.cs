@@ -39,11 +39,11 @@ namespace TalriZo.Devices
                     sourceId => _appSettings.AudioSourceId = sourceId);
         }
 
-        public System.IObservable<string> UserSelectionStream()
+        public IObservable<string> UserSelectionStream()
         {
             // Reads the stored id once per subscriber, then follows saves made after that point; a
             // save during the initial read is lost to that subscriber.
-            return System.Reactive.Linq.Observable
+            return Observable
                 .Start(() => _appSettings.AudioSourceId)
                 .Concat(_sourceIdSubject)
                 .ObserveOn(_schedulers.Io());

@@ -26,7 +26,7 @@ namespace TalriZo.Devices
         /// </summary>
         private readonly SubjectBase<string> _idSubject = new BehaviorSubject<string>(InitialValue);
 
-        public System.IObservable<string> UserSelectionStream()
+        public IObservable<string> UserSelectionStream()
         {
             return _idSubject
                 .ObserveOn(_schedulers.Io());

@@ -22,7 +22,7 @@ namespace TalriZo.Devices
 
         [PublicAPI]
         [NotNull]
-        public System.IObservable<SourceSelectionResult> SelectionStream()
+        public IObservable<SourceSelectionResult> SelectionStream()
         {
             var devices = _devices.FindAllStream()
                 .Select(t => t.ToArray());

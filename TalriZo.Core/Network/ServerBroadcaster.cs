@@ -36,10 +36,9 @@ namespace TalriZo.Network
             var getMessage = Observable.Defer(() =>
             {
                 var configData = config.ToByteArray();
-                var messageLength = configData.Length;
                 // A 4-byte length prefix in machine byte order, then the message. For example, a
                 // 37-byte config becomes a 41-byte datagram.
-                var message = BitConverter.GetBytes(messageLength).Concat(configData).ToArray();
+                var message = BitConverter.GetBytes(configData.Length).Concat(configData).ToArray();
                 return Observable.Return(message);
             });
 

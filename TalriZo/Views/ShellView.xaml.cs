@@ -69,8 +69,7 @@ namespace TalriZo.Views
 
         private void EnsureHasWindowHandle()
         {
-            var _ = new WindowInteropHelper(this);
-            _.EnsureHandle();
+            new WindowInteropHelper(this).EnsureHandle();
         }
     }
 }

@@ -48,7 +48,6 @@ namespace TalriZo.Network.HeartBeat
                                       .Do(_ => ReceiveHeartBeat(endPoint))
                                       .DoOnError(ex => _subject.OnError(ex))
                                       .SubscribeOn(_schedulers.Io())
-                                      .Finally(() => { })
                                       .Subscribe();
             
             return _subject;
